@@ -248,7 +248,8 @@ namespace Cylatra.Database
                 error = e.Message + e.TargetSite;
                 result = null;
             }
-            this.Close();
+            if (!isTransaction)
+                this.Close();
             return result;
         }
         #endregion
