@@ -7,7 +7,6 @@ namespace Cylatra.Database
     public class MySql
     {
         private MySqlConnection _conn;
-        private string error = "";
 
         /// <summary>
         /// Create a new instance of MySql class with the given connection string.
@@ -62,9 +61,8 @@ namespace Cylatra.Database
                 _conn.Open();
                 adapter.Fill(data);
             }
-            catch (Exception ex)
+            catch
             {
-                error = ex.Message + ex.TargetSite;
                 data = null;
             }
             _conn.Close();

@@ -7,7 +7,6 @@ namespace Cylatra.Database
     public class OleDB
     {
         private OleDbConnection _conn;
-        private string error = "";
 
         /// <summary>
         /// Create a new instance of OleDB class with the given connection string.
@@ -44,14 +43,7 @@ namespace Cylatra.Database
         {
             if (_conn.State == ConnectionState.Open)
             {
-                try
-                {
-                    _conn.Close();
-                }
-                catch (Exception ex)
-                {
-                    error = ex.Message + ex.TargetSite;
-                }
+                _conn.Close();
             }
         }
         #endregion
@@ -101,9 +93,8 @@ namespace Cylatra.Database
             {
                 adapter.Fill(data);
             }
-            catch (Exception ex)
+            catch
             {
-                error = ex.Message + ex.TargetSite;
                 data = null;
             }
             this.Close();
