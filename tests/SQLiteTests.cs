@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
+using System.Data.SQLite;
 using System.IO;
 using Cylatra.Database;
 using Xunit;
@@ -42,6 +44,8 @@ namespace Cylatra.Tests
             Assert.Contains("syntax error", db.ExeQuery("SELEC 1"));
             Assert.Null(db.GetDataTable("SELECT nothing FROM t"));
             Assert.Contains("nothing", db.Error);
+            string missing = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString(), "x.db");
+            Assert.Throws<SQLiteException>(() => new SQLite(Static.SqliteConn(missing)).Open());
         }
 
         [Fact]
@@ -56,6 +60,17 @@ namespace Cylatra.Tests
             db.ExeSql("INSERT INTO t (name) VALUES ('dropped')");
             db.RollbackTrans();
             Assert.Equal("kept", db.ExeSqlScalar("SELECT group_concat(name) FROM t"));
+        }
+
+        [Fact]
+        public void ProceduresRunTheirSqlInsideATransaction()
+        {
+            SQLite db = Table();
+            db.BeginTrans();
+            Assert.Equal(1, db.ExeProcedure("INSERT INTO t (name) VALUES (@name)", new IDataParameter[] { new SQLiteParameter("@name", "a") }));
+            Assert.Equal("a", db.ExeProcedureGetRecords("SELECT name FROM t WHERE id = @id", new IDataParameter[] { new SQLiteParameter("@id", 1) }, 0).Rows[0]["name"]);
+            db.CommitTrans();
+            Assert.Equal("a", db.ExeSqlScalar("SELECT name FROM t"));
         }
 
         [Fact]

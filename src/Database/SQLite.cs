@@ -68,6 +68,8 @@ namespace Cylatra.Database
                             _conn.ChangePassword(this.PassWord);
                         }
                     }
+                    else
+                        throw;
                 }
                 if (IsPassword)
                 {
@@ -317,7 +319,7 @@ namespace Cylatra.Database
             cmd.CommandText = p_ProcedureName;
             cmd.Connection = _conn;
             cmd.CommandTimeout = 120000;//命令超时时间设长,避免超时,解决可能导致的锁定现象.
-            cmd.CommandType = CommandType.StoredProcedure;
+            cmd.CommandType = CommandType.Text;//SQLite没有存储过程,按Sql语句执行
             if (p_SqlParameterArray != null)
                 foreach (SQLiteParameter para in p_SqlParameterArray)
                 {
@@ -360,14 +362,15 @@ namespace Cylatra.Database
             this.Open();
             DataSet ds = new DataSet();
             SQLiteDataAdapter adapter = new SQLiteDataAdapter(p_ProcedureName, this._conn);
-            adapter.SelectCommand.CommandType = CommandType.StoredProcedure;
+            adapter.SelectCommand.CommandType = CommandType.Text;//SQLite没有存储过程,按Sql语句执行
             if (p_SqlParameterArray != null)
                 foreach (SQLiteParameter para in p_SqlParameterArray)
                 {
                     adapter.SelectCommand.Parameters.Add(para);
                 }
             adapter.Fill(ds);
-            this.Close();
+            if (!isTransaction)
+                this.Close();
             return ds;
         }
 

@@ -236,15 +236,22 @@ namespace Cylatra.Database
             {
                 provider = "Provider=Microsoft.ACE.OLEDB.12.0";
             }
-            object[] Parameters = new Object[] { AccessConn(dbpath), provider+";Data Source=C:\\tempdb.mdb;Jet OLEDB:Engine Type=5" };
-            //压缩数据库
-            Engine.GetType().InvokeMember("CompactDatabase", BindingFlags.InvokeMethod, null, Engine, Parameters);
+            string tempdb = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".mdb");
+            object[] Parameters = new Object[] { AccessConn(dbpath), provider+";Data Source=" + tempdb + ";Jet OLEDB:Engine Type=5" };
+            try
+            {
+                //压缩数据库
+                Engine.GetType().InvokeMember("CompactDatabase", BindingFlags.InvokeMethod, null, Engine, Parameters);
 
-            System.IO.File.Delete(dbpath);//删除原数据库
-            System.IO.File.Move("C:\\tempdb.mdb", dbpath);   //压缩后改名
-            //释放资源
-            Marshal.ReleaseComObject(Engine);
-            Engine = null;
+                System.IO.File.Delete(dbpath);//删除原数据库
+                System.IO.File.Move(tempdb, dbpath);   //压缩后改名
+            }
+            finally
+            {
+                //释放资源
+                Marshal.ReleaseComObject(Engine);
+                Engine = null;
+            }
         }
         #endregion
         #region 数据目录增加转义符

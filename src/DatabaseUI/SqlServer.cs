@@ -353,9 +353,11 @@ namespace Cylatra.DatabaseUI
 
 		private void btnCreateNewMssql_Click(object sender, EventArgs e)
 		{
-			// This runs before the list check and disables the list button with a wait cursor, so
-			// both branches below give the button back.
+			// This runs before the list check; unless it returns "", it disables the list button with
+			// a wait cursor, so both branches below give the button back.
 			string connStr = GetSqlServerConnStr();
+			if (connStr == "")
+				return;
 			if (!this.SqlserverIsConnected)
 			{
 				MessageBox.Show("请先获取数据库列表,获取成功后再使用此功能", "注意", MessageBoxButtons.OK, MessageBoxIcon.Information);
