@@ -87,7 +87,7 @@ namespace Cylatra.Database
         {
             if (condition == null)
                 condition = string.Empty;
-            var sb = new System.Text.StringBuilder();
+            var sb = new StringBuilder();
             int middlePage = pageCount / 2;
             int firstPage = 0;
             int lastPage = pageCount - 1;
@@ -198,16 +198,16 @@ namespace Cylatra.Database
         {
             MySql m_mysql = new MySql(conn);
             DataTable dt = m_mysql.GetDataTable("Show Tables");
-            string Sqlz = "OPTIMIZE TABLE ";
+            string sql = "OPTIMIZE TABLE ";
             int count = dt.Rows.Count;
             for (int i = 0; i < count; i++)
             {
-                Sqlz = Sqlz + "`" + dt.Rows[i][0].ToString().Replace("`", "``") + "`" + ",";
+                sql = sql + "`" + dt.Rows[i][0].ToString().Replace("`", "``") + "`" + ",";
             }
             if (count > 0)
             {
-                Sqlz = Sqlz.Remove(Sqlz.Length - 1);
-                m_mysql.ExeQuery(Sqlz);
+                sql = sql.Remove(sql.Length - 1);
+                m_mysql.ExeQuery(sql);
             }
 
         }
@@ -217,11 +217,11 @@ namespace Cylatra.Database
         /// <param name="conn">sqlserver数据库连接字符串</param>
         public static void CompactSqlServerDB(string conn)
         {
-            OleDB m_olebd = new OleDB(conn);
+            OleDB m_oledb = new OleDB(conn);
             int start = conn.IndexOf("Initial Catalog=", StringComparison.OrdinalIgnoreCase) + 16;
             int end = conn.IndexOf(";", start);
             string database = conn.Substring(start, end - start).Trim();
-            m_olebd.ExeQuery("DBCC SHRINKDATABASE([" + database.Replace("]", "]]") + "])");
+            m_oledb.ExeQuery("DBCC SHRINKDATABASE([" + database.Replace("]", "]]") + "])");
         }
         /// <summary>
         /// 压缩数据库
@@ -256,7 +256,7 @@ namespace Cylatra.Database
         #endregion
         #region 数据目录增加转义符
         /// <summary>
-        /// 数据targetPath增加转义符
+        /// 数据增加转义符
         /// </summary>
         public static string AccessAddSlash(string str)
         {
@@ -264,7 +264,7 @@ namespace Cylatra.Database
             return str;
         }
         /// <summary>
-        /// 数据targetPath增加转义符
+        /// 数据增加转义符
         /// </summary>
         public static string SqliteAddSlash(string str)
         {
@@ -273,7 +273,7 @@ namespace Cylatra.Database
             return str;
         }
         /// <summary>
-        /// 数据targetPath增加转义符
+        /// 数据增加转义符
         /// </summary>
         public static string SqlserverAddSlash(string str)
         {
@@ -282,7 +282,7 @@ namespace Cylatra.Database
             return str;
         }
         /// <summary>
-        /// 数据targetPath增加转义符
+        /// 数据增加转义符
         /// </summary>
         public static string MysqlAddSlash(string str)
         {
