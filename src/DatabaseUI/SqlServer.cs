@@ -104,8 +104,7 @@ namespace Cylatra.DatabaseUI
 				if (SqlServerDatabase.Connection.State == ConnectionState.Open)
 				{
 					string sql = "select name from sysdatabases";
-					DataTable dt = new DataTable();
-					dt = SqlServerDatabase.GetDataTable(sql);
+					DataTable dt = SqlServerDatabase.GetDataTable(sql);
 					cbxSqldatabaseList.Items.Clear();
 					foreach (DataRow dr in dt.Rows)
 					{
@@ -282,8 +281,7 @@ namespace Cylatra.DatabaseUI
 									cbxSqldatabaseList.SelectedIndex > -1 ? cbxSqldatabaseList.Text : "";
 				XmlDocument xmlDoc = new XmlDocument();
 
-				XmlDeclaration xmldecl;
-				xmldecl = xmlDoc.CreateXmlDeclaration("1.0", "utf-8", null);
+				XmlDeclaration xmldecl = xmlDoc.CreateXmlDeclaration("1.0", "utf-8", null);
 				xmlDoc.AppendChild(xmldecl);
 
 
