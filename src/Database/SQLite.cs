@@ -238,9 +238,8 @@ namespace Cylatra.Database
                 dt = GetDataTable(sql);
                 if (dt.Rows.Count > 0)
                 {
-                    string value = dt.Rows[0][0].ToString();
+                    result = dt.Rows[0][0].ToString();
                     dt.Dispose();
-                    result = value;
                     if (result == null)
                         result = "";
                 }
@@ -381,27 +380,24 @@ namespace Cylatra.Database
         /// <returns>字段名列表</returns>
         public override List<string> GetSchemaField(string table)
         {
+            try
             {
-                try
-                {
-                    DataTable dt1 = this.GetDataTable("PRAGMA table_info([" + (table ?? "").Replace("]", "]]") + "])");
-                    List<string> List = new List<string>();//实例化列表
+                DataTable dt1 = this.GetDataTable("PRAGMA table_info([" + (table ?? "").Replace("]", "]]") + "])");
+                List<string> List = new List<string>();//实例化列表
 
-                    for (int i = 0; i < dt1.Rows.Count; i++)
-                    {
-
-                        List.Add(dt1.Rows[i]["name"].ToString());//读取后把所有字段名存放在Liat列表中
-                    }
-                    dt1.Dispose();
-                    return List;
-                }
-                catch (Exception ex)
+                for (int i = 0; i < dt1.Rows.Count; i++)
                 {
-                    error = ex.Message + ex.TargetSite;
-                    return null;
+
+                    List.Add(dt1.Rows[i]["name"].ToString());//读取后把所有字段名存放在List列表中
                 }
+                dt1.Dispose();
+                return List;
             }
-
+            catch (Exception ex)
+            {
+                error = ex.Message + ex.TargetSite;
+                return null;
+            }
         }
 
         /// <summary>
@@ -410,28 +406,24 @@ namespace Cylatra.Database
         /// <returns>表名列表</returns>
         public override List<string> GetSchemaTable()
         {
-
+            try
             {
-                try
-                {
-                    DataTable dt1 = this.GetDataTable("SELECT name FROM sqlite_master WHERE type='table' and name<>'sqlite_sequence' ORDER BY name");
-                    List<string> List = new List<string>();//实例化列表
+                DataTable dt1 = this.GetDataTable("SELECT name FROM sqlite_master WHERE type='table' and name<>'sqlite_sequence' ORDER BY name");
+                List<string> List = new List<string>();//实例化列表
 
-                    for (int i = 0; i < dt1.Rows.Count; i++)
-                    {
-
-                        List.Add(dt1.Rows[i][0].ToString());//读取后把所有表名存放在List列表中
-                    }
-                    dt1.Dispose();
-                    return List;
-                }
-                catch (Exception ex)
+                for (int i = 0; i < dt1.Rows.Count; i++)
                 {
-                    error = ex.Message + ex.TargetSite;
-                    return null;
+
+                    List.Add(dt1.Rows[i][0].ToString());//读取后把所有表名存放在List列表中
                 }
+                dt1.Dispose();
+                return List;
             }
-
+            catch (Exception ex)
+            {
+                error = ex.Message + ex.TargetSite;
+                return null;
+            }
         }
         public override string Error
         {
