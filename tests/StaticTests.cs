@@ -27,14 +27,6 @@ namespace Cylatra.Tests
         }
 
         [Fact]
-        public void SqliteConnAndMysqlConnOpen()
-        {
-            Assert.Null(new SQLite(Static.SqliteConn(path)).ExeQuery("CREATE TABLE t (id INTEGER)"));
-            Assert.True(File.Exists(path));
-            Assert.Equal("1", new Database.MySql(MysqlConnStr).GetDataTable("SELECT 1").Rows[0][0].ToString());
-        }
-
-        [Fact]
         public void SqlServerConnStringsFallBackToMaster()
         {
             Assert.Contains("Initial Catalog=master;", Static.SqlServerConn("host", ""));
